@@ -1,0 +1,43 @@
+using UnityEngine;
+using DG.Tweening;
+using U3DFrameWork;
+
+namespace Games
+{
+    public class InteractiveUI : MonoBehaviour
+    {
+        public GameObject btnListView;
+        public GameObject oneView;
+
+        public GameObject cameraGroup;
+
+        private float nexty;
+    
+        // Use this for initialization
+        void Start()
+        {
+
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+
+        /// <summary>
+        /// Each step turns this UI about world up by the change in the camera group's yaw since
+        /// last step, so the panel follows head heading; nexty starts at 0, so the first step snaps
+        /// to full yaw.
+        /// </summary>
+        private void FixedUpdate()
+        {
+            if(cameraGroup == null)
+            {
+                return;
+            }
+            this.transform.RotateAround(this.transform.position, Vector3.up, cameraGroup.transform.eulerAngles.y - nexty);
+            nexty = this.transform.eulerAngles.y;
+        }
+    }
+}
