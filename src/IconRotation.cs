@@ -23,6 +23,7 @@ public class IconRotation : MonoBehaviour {
     {
         rt = this.GetComponent<RectTransform>();
         defaultEuler = rt.transform.eulerAngles;
+        FacadeManager.instance.subMessage("bool_isloadingtip_visable", hundercall);
 	}
 
     /// <summary>

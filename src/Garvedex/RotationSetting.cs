@@ -22,6 +22,14 @@ namespace Garvedex
         /// 目标转动
         /// </summary>
         private Quaternion targetQuaternion;
+        [Tooltip("头部摄像机组")]
+        public GameObject cameraGroup;
+
+        private void Start()
+        {
+            Init(cameraGroup);
+            U3DFrameWork.FacadeManager.instance.subMessage("look_at_camera", args => lookAtCamera());
+        }
 
         public void Init(GameObject cameraGroup)
         {
