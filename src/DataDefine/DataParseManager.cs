@@ -39,52 +39,27 @@ namespace DataDefine
 
         public List<SenceDataModle> loadSenceData(string url, string file)
         {
-            List<SenceDataModle> list = parseTable<SenceDataModle>(url, file);
-            if (list != null)
-            {
-                list_sencedata = list;
-            }
-            return list;
+            return parseTable(url, file, ref list_sencedata);
         }
 
         public List<ToolsDoorDataModle> loadToolsDoorData(string url, string file)
         {
-            List<ToolsDoorDataModle> list = parseTable<ToolsDoorDataModle>(url, file);
-            if (list != null)
-            {
-                list_toolsdoordata = list;
-            }
-            return list;
+            return parseTable(url, file, ref list_toolsdoordata);
         }
 
         public List<RolePropertyConfigData> loadRolePropertyConfigData(string url, string file)
         {
-            List<RolePropertyConfigData> list = parseTable<RolePropertyConfigData>(url, file);
-            if (list != null)
-            {
-                list_rolepropertyconfigdata = list;
-            }
-            return list;
+            return parseTable(url, file, ref list_rolepropertyconfigdata);
         }
 
         public List<ActionConfigData> loadActionConfigData(string url, string file)
         {
-            List<ActionConfigData> list = parseTable<ActionConfigData>(url, file);
-            if (list != null)
-            {
-                list_actionconfigdata = list;
-            }
-            return list;
+            return parseTable(url, file, ref list_actionconfigdata);
         }
 
         public List<SkillConfigData> loadSkillConfigData(string url, string file)
         {
-            List<SkillConfigData> list = parseTable<SkillConfigData>(url, file);
-            if (list != null)
-            {
-                list_skillconfigdata = list;
-            }
-            return list;
+            return parseTable(url, file, ref list_skillconfigdata);
         }
 
         public void clearSenceDataList()
@@ -113,13 +88,19 @@ namespace DataDefine
         }
 
         /// <summary>
-        /// The rows of the table url + file; null when it can't be loaded or parsed.
+        /// The rows of the table url + file, kept in place of the list's rows; null when it can't
+        /// be loaded or parsed, and the list stays as it was.
         /// </summary>
-        private static List<T> parseTable<T>(string url, string file)
+        private static List<T> parseTable<T>(string url, string file, ref List<T> kept)
         {
             try
             {
-                return JsonToClass<List<T>>.toClass(url, file);
+                List<T> list = JsonToClass<List<T>>.toClass(url, file);
+                if (list != null)
+                {
+                    kept = list;
+                }
+                return list;
             }
             catch (Exception e)
             {

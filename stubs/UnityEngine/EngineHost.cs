@@ -113,13 +113,14 @@ namespace UnityEngine
             return list;
         }
 
-        /// <summary>Runs one frame of dt seconds.</summary>
+        /// <summary>Runs one frame of dt seconds over the behaviours active at its start.</summary>
         public static void Step(float dt = 1f / 60f)
         {
             Time.frameCount++;
             Time.deltaTime = dt;
             Time.time += dt;
-            foreach (MonoBehaviour b in Behaviours(null, true))
+            List<MonoBehaviour> frame = Behaviours(null, true);
+            foreach (MonoBehaviour b in frame)
             {
                 if (!b.awoken && !b.destroyed && b.gameObject.activeInHierarchy)
                 {
@@ -127,9 +128,9 @@ namespace UnityEngine
                     b.Call("Awake");
                 }
             }
-            foreach (MonoBehaviour b in Behaviours(null, true))
+            foreach (MonoBehaviour b in frame)
             {
-                if (!b.started && b.enabled && !b.destroyed)
+                if (!b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy)
                 {
                     b.started = true;
                     b.Call("Start");
@@ -137,18 +138,21 @@ namespace UnityEngine
             }
             for (s_fixedTime += dt; s_fixedTime >= Time.fixedDeltaTime; s_fixedTime -= Time.fixedDeltaTime)
             {
-                Each("FixedUpdate");
+                Each(frame, "FixedUpdate");
             }
-            Each("Update");
-            foreach (MonoBehaviour b in Behaviours(null, true))
+            Each(frame, "Update");
+            foreach (MonoBehaviour b in frame)
             {
-                b.TickRoutines();
+                if (!b.destroyed && b.gameObject.activeInHierarchy)
+                {
+                    b.TickRoutines();
+                }
             }
         }
 
-        private static void Each(string method)
+        private static void Each(List<MonoBehaviour> frame, string method)
         {
-            foreach (MonoBehaviour b in Behaviours(null, true))
+            foreach (MonoBehaviour b in frame)
             {
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy)
                 {

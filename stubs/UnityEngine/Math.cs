@@ -19,11 +19,6 @@ namespace UnityEngine
         {
             return f < 0f ? 0f : (f > 1f ? 1f : f);
         }
-
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Clamp01(t);
-        }
     }
 
     public struct Vector2
