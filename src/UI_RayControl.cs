@@ -586,9 +586,11 @@ public class UI_RayControl : MonoBehaviour
             {
                 case "QuitBtnOK":
                     // Playback is paused and the panel reset before the native quit call, so the
-                    // menu is in its open state if the activity returns.
+                    // menu is in its open state if the activity returns; the reset resumes
+                    // playback, so the film is paused again after it.
                     FacadeManager.instance.sendMessage("pause_playing_control", null);
                     VRPanelSwitch(VRPanelState.VRPANEL_OPEN);
+                    FacadeManager.instance.sendMessage("player_control_pause", null);
                     // Calls the Android side through the shared Java object to close the player.
                     AndroidJavaInterNet.instance().androidJavaObject.Call("QuitPlayer");
                     break;

@@ -1,7 +1,9 @@
 // Stand-in for the video player plugin: it opens a film file (its length and frame size read from
 // the file's header with TagLibSharp), moves its position with the frame time while playing, and
-// hands out a texture of the frame size once its first frame is there. It decodes no pictures.
+// hands out a texture of the frame size once its first frame is there. It decodes no pictures;
+// it prints each volume that it is given.
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class PlayerController : MonoBehaviour
@@ -86,6 +88,7 @@ public class PlayerController : MonoBehaviour
     public void SetVolume(float volume)
     {
         this.volume = volume;
+        Console.WriteLine("[player] volume " + volume.ToString(CultureInfo.InvariantCulture));
     }
 
     public PlayState GetPlayState()

@@ -102,6 +102,17 @@ public class PlayerAndListTests : IDisposable
     }
 
     [Fact]
+    public void PausePlayingControlPausesThePlayingFilm()
+    {
+        Scan();
+        Stage.Do("press FileCell 0", "wait 1");
+        FacadeManager.instance.sendMessage("pause_playing_control", null);
+        Stage.Do("wait 0.2");
+        Assert.Equal(PAUSE, Player.GetPlayState());
+        Assert.StartsWith(" sprite=play", Stage.Shown("PlayPauseBtn"));
+    }
+
+    [Fact]
     public void SliderSeeksPastTheThresholdAndVRButtonsStepTenSeconds()
     {
         Scan();

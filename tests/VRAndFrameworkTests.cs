@@ -213,6 +213,20 @@ public class VRAndFrameworkTests
         Assert.Contains("[android] currentActivity.QuitPlayer", Stage.Printed("aim QuitBtnOK", "wait 2.05"));
     }
 
+    [Fact]
+    public void ExitOKWhileAFilmPlaysLeavesItPausedWithTheMenuOpen()
+    {
+        Stage.Start();
+        Pick("VRControlBtnOpen");
+        Pick("StartScanBtn");
+        Pick("ScanBtnCell 1");
+        Pick("QuitScanBtn");
+        Pick("VRControlBtnExit");
+        Pick("QuitBtnOK");
+        Assert.Equal(PlayerController.PlayState.PAUSE, Player().GetPlayState());
+        Assert.NotNull(Stage.Shown("VRControlPanel"));
+    }
+
     // ---- Re-centring, head-following menu, loading icon ----
 
     [Fact]

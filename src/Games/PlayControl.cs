@@ -44,6 +44,7 @@ namespace Games
             facade.subMessageReturn("player_value_playstate", args => (int)m_player.GetPlayState());
             facade.subMessage("player_control_play", args => m_player.Play());
             facade.subMessage("player_control_pause", args => m_player.Pause());
+            facade.subMessage("pause_playing_control", args => m_player.Pause());
             facade.subMessage("player_control_playorpause", playOrPause);
             facade.subMessage("Player_control_stop", args => m_player.Stop());
             facade.subMessage("player_control_seek", args => m_player.SeekTo((float)args * m_player.GetDuration()));
