@@ -84,6 +84,10 @@ public class FileItemCell : MonoBehaviour {
             {
                 StartCoroutine(loadImage(imgUrl));
             }
+            else if (m_img != null)
+            {
+                m_img.sprite = null;
+            }
         }
         
         m_text.text = IsStringOutofRange(m_fileItemVO.fileName);

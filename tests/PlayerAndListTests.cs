@@ -289,6 +289,21 @@ public class PlayerAndListTests : IDisposable
     }
 
     [Fact]
+    public void CellGivenAFilmWithoutAThumbnailShowsNoPicture()
+    {
+        string dir = Folder("Ocean_LR3D.mp4", "Ocean_LR3D.png", "Sky_BS.mp4", "Stars_3DCNM.mp4", "Trip_2D.mp4");
+        Directory.CreateDirectory(Path.Combine(dir, "sub"));
+        File.Copy(Path.Combine(Stage.Films, "Home.mp4"), Path.Combine(dir, "sub", "Home.mp4"));
+        Scan(dir);
+        Image thumb = Stage.Get<FileItemCell>("FileCell", 0).m_img;
+        Texture2D ocean = thumb.sprite.texture;
+        Stage.Do("press NextPageBtn");
+        Assert.Null(thumb.sprite);
+        Stage.Do("press PrevPageBtn");
+        Assert.Same(ocean, thumb.sprite.texture);
+    }
+
+    [Fact]
     public void SuffixPicksTheModeNameHighlightAndGroup()
     {
         string dir = Folder();
