@@ -36,9 +36,8 @@ public class MainUI : MonoBehaviour {
 	}
 
     /// <summary>
-    /// The mode panel toggles through a and bo. The first press shows it. After that, presses
-    /// alternate between showing it and hiding it. The look buttons below hide it and set bo back
-    /// to true.
+    /// The mode panel toggles through a and bo: presses alternate between showing it and hiding
+    /// it. The look buttons below hide it and set bo back to true, so the next press shows it.
     /// </summary>
     public void OnModeButton()
     {
@@ -46,6 +45,7 @@ public class MainUI : MonoBehaviour {
         {
             Mode.SetActive(true);
             a = 1;
+            bo = false;
         }
         else
         {

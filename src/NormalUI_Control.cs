@@ -293,10 +293,10 @@ public class NormalUI_Control : MonoBehaviour
 		if (this.normalFileToggle.isOn)
 		{
 			this.scanNoneFiletip.SetActive(false);
-			// Stops any pending mask coroutine by name before starting a new one; a coroutine
-			// started from an IEnumerator, as here, isn't matched by this string form.
+			// Stops any pending mask coroutine by name before starting a new one; only a
+			// coroutine started by its name, as here, is matched by this string form.
 			this.StopCoroutine("waitforwhile");
-			this.StartCoroutine(this.waitforwhile(0.1f));
+			this.StartCoroutine("waitforwhile", 0.1f);
 			this.normalSearchPanel.SetActive(true);
 			this.IsOpenScanHelpTip();
 			if (this.currentpanel != null && this.currentpanel != this.normalSearchPanel)
@@ -327,7 +327,7 @@ public class NormalUI_Control : MonoBehaviour
 	{
 		this.scanNoneFiletip.SetActive(false);
 		this.StopCoroutine("waitforwhile");
-		this.StartCoroutine(this.waitforwhile(0.1f));
+		this.StartCoroutine("waitforwhile", 0.1f);
 		this.normalSearchPanel.SetActive(true);
 		if (this.currentpanel != null && this.currentpanel != this.normalSearchPanel)
 		{
@@ -583,7 +583,7 @@ public class NormalUI_Control : MonoBehaviour
 			}
 			else if (GameDataManager.thumbnildata != null)
 			{
-				this.StartCoroutine(this.waitforwhile(0.2f));
+				this.StartCoroutine("waitforwhile", 0.2f);
 			}
 		}
 	}

@@ -428,7 +428,7 @@ public class UI_RayControl : MonoBehaviour
                     StopCoroutine("DelayForPanel");
                     // The short delay lets the file panel become active first, because
                     // DelayForPanel checks VideoSelectPanel.activeSelf before loading.
-                    StartCoroutine(DelayForPanel(0.1f));
+                    StartCoroutine("DelayForPanel", 0.1f);
                     FacadeManager.instance.sendMessage("bool_unclose_vrpanel", true);
                     scanNoneFiletip.SetActive(false);
                     break;

@@ -177,6 +177,15 @@ public class PlayerAndListTests : IDisposable
     }
 
     [Fact]
+    public void FilmWithNoModeSuffixPlaysOnThePanoramaScreen()
+    {
+        Scan();
+        Stage.Do("press FileCell 2", "wait 0.1");
+        Assert.Equal("PanoramaScene", Groups());
+        Assert.Equal(" texture=video 64x36", Stage.Shown("PanoramaScreen"));
+    }
+
+    [Fact]
     public void ExitPlayingControlDisposesThePlayerAndDestroysTheScene()
     {
         Scan();
@@ -345,13 +354,11 @@ public class PlayerAndListTests : IDisposable
     // ---- The start (2D UI) ----
 
     [Fact]
-    public void MainUIModeButtonShowsKeepsHidesAndLookButtonsHide()
+    public void MainUIModeButtonShowsAndHidesInTurnAndLookButtonsHide()
     {
         Stage.Start();
         Func<bool> mode = () => Stage.Shown("MainUI/Mode") != null;
         Assert.False(mode());
-        Stage.Do("press ModeButton");
-        Assert.True(mode());
         Stage.Do("press ModeButton");
         Assert.True(mode());
         Stage.Do("press ModeButton");

@@ -26,8 +26,8 @@ namespace Games
 
         /// <summary>
         /// Each step turns this UI about world up by the change in the camera group's yaw since
-        /// last step, so the panel follows head heading; nexty starts at 0, so the first step snaps
-        /// to full yaw.
+        /// last step, so the panel follows head heading and keeps its own offset; nexty starts at 0,
+        /// so the first step turns it by the full yaw.
         /// </summary>
         private void FixedUpdate()
         {
@@ -36,7 +36,7 @@ namespace Games
                 return;
             }
             this.transform.RotateAround(this.transform.position, Vector3.up, cameraGroup.transform.eulerAngles.y - nexty);
-            nexty = this.transform.eulerAngles.y;
+            nexty = cameraGroup.transform.eulerAngles.y;
         }
     }
 }

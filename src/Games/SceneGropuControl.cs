@@ -190,15 +190,10 @@ namespace Games
 
         private void Update()
         {
-            // Because of the early return, the else-if branches below that reset to the idle
-            // texture can never run.
+            // With no video texture, the else-if branches below reset the screen to its idle texture.
             if(m_playcontrol != null)
             {
                 m_videoTexture = m_playcontrol.GetVideoTexture();
-                if(m_videoTexture == null)
-                {
-                    return;
-                }
                 switch (currentMode)
                 {
                     case SceneModelEnum.GeneralVidelModel:
@@ -235,6 +230,8 @@ namespace Games
                             imax2dMaterial.mainTexture = initBlackTexture;
                         }
                         break;
+                    // NONE shows the panorama scene, so it plays there too.
+                    case SceneModelEnum.NONE:
                     case SceneModelEnum.PanoramaVideoModel:
                         if (m_videoTexture != null && panoramaMaterial.mainTexture != m_videoTexture && m_playcontrol.isFirstframe == true)
                         {

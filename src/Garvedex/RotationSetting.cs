@@ -157,15 +157,14 @@ namespace Garvedex
                 return (Mathf.Abs(x1 - x2) >= 359.5f) ? true : false;
             }
 
-            // The same seam test applied to the 270/0 pair for x, which needs a gap of at least
-            // 269.5.
+            // 270 and 0 on x are a quarter turn apart, so that pair is never close.
             if (x1 >= 269 && x1 <= 270 && x2 >= 0 && x2 <= 1)
             {              
-                return (Mathf.Abs(x1 - x2) >= 269.5f) ? true : false;
+                return false;
             }
             if (x2 >= 269 && x2 <= 270 && x1 >= 0 && x1 <= 1)
             {
-                return (Mathf.Abs(x1 - x2) >= 269.5f) ? true : false;
+                return false;
             }
             return isDisance(x1, x2, 0.5f);
         }

@@ -338,6 +338,7 @@ namespace UnityEngine
         internal sealed class Routine
         {
             public IEnumerator iterator;
+            public string method;
             public float resumeAt;
             public WWW www;
             public int frame;
@@ -362,10 +363,19 @@ namespace UnityEngine
             Advance(r);
         }
 
-        /// <summary>Stops the running coroutines made by the iterator method of that name.</summary>
+        /// <summary>Starts the iterator method of that name with the value as its argument.</summary>
+        public void StartCoroutine(string methodName, object value)
+        {
+            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            StartCoroutine((IEnumerator)m.Invoke(this, new[] { value }));
+            routines[routines.Count - 1].method = methodName;
+        }
+
+        /// <summary>Stops the running coroutines started by that method name, as in Unity: one
+        /// started from an IEnumerator isn't matched.</summary>
         public void StopCoroutine(string methodName)
         {
-            routines.RemoveAll(r => r.iterator.GetType().Name.StartsWith("<" + methodName + ">", StringComparison.Ordinal));
+            routines.RemoveAll(r => r.method == methodName);
         }
 
         internal void TickRoutines()
