@@ -358,17 +358,21 @@ namespace UnityEngine
         /// <summary>Runs the routine up to its first yield now, then once a frame after Update.</summary>
         public void StartCoroutine(IEnumerator routine)
         {
-            Routine r = new Routine { iterator = routine, frame = Time.frameCount };
-            routines.Add(r);
-            Advance(r);
+            Begin(routine, null);
         }
 
         /// <summary>Starts the iterator method of that name with the value as its argument.</summary>
         public void StartCoroutine(string methodName, object value)
         {
             MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            StartCoroutine((IEnumerator)m.Invoke(this, new[] { value }));
-            routines[routines.Count - 1].method = methodName;
+            Begin((IEnumerator)m.Invoke(this, new[] { value }), methodName);
+        }
+
+        private void Begin(IEnumerator routine, string method)
+        {
+            Routine r = new Routine { iterator = routine, method = method, frame = Time.frameCount };
+            routines.Add(r);
+            Advance(r);
         }
 
         /// <summary>Stops the running coroutines started by that method name, as in Unity: one
