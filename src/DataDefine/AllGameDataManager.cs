@@ -73,16 +73,16 @@ namespace DataDefine
                 OtherstableInfo table_info = U3DConfigInfo.getInstance().list_otherstableinfo[i];
                 // Each loader clears its list before loading. If two entries share a type, the one
                 // nearer the front of the list is loaded last and is the one kept.
-                if (table_info.tabletype.Equals("TABLE_TOOLS_DOOR")) {
+                if (table_info.tabletype.Equals(JsonDataType.TABLE_TOOLS_DOOR)) {
                     LoadGameDataWithToolsDoor(table_info.tablefile);
                 } 
-                else if (table_info.tabletype.Equals("TABLE_ROLEPROPERTY")) {
+                else if (table_info.tabletype.Equals(JsonDataType.TABLE_ROLEPROPERTY)) {
                     LoadGameDataWithRoleProperty(table_info.tablefile);
                 }
-                else if (table_info.tabletype.Equals("TABLE_ACTION")) {
+                else if (table_info.tabletype.Equals(JsonDataType.TABLE_ACTION)) {
                     LoadGameDataWithAction(table_info.tablefile);
                 }
-                else if (table_info.tabletype.Equals("TABLE_SKILL")) {
+                else if (table_info.tabletype.Equals(JsonDataType.TABLE_SKILL)) {
                     LoadGameDataWithSkill(table_info.tablefile);
                 }
                 
@@ -145,8 +145,7 @@ namespace DataDefine
         /// </summary>
         public RolePropertyConfigData getRolePropertyConfigDataFromActionSkillList(int _skill_list_id)
         {
-            int rp_id = _skill_list_id;
-            RolePropertyConfigData rp_data = m_instance.getRolePropertyWithID(rp_id);
+            RolePropertyConfigData rp_data = m_instance.getRolePropertyWithID(_skill_list_id);
             if (rp_data == null) {
                 return null;
             }
@@ -156,10 +155,7 @@ namespace DataDefine
 
         public SkillConfigData getSkillConfigDataFromRoleRolePropertySkillList(int _skill_list_id)
         {
-            int skill_id = _skill_list_id;
-            SkillConfigData sc_data = m_instance.getSkillConfigDataWithID(skill_id);
-
-            return sc_data;
+            return m_instance.getSkillConfigDataWithID(_skill_list_id);
         }
 
 

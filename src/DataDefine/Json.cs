@@ -14,7 +14,7 @@ namespace DataDefine
             // The asset is cast without a check, so a missing resource fails when its text is
             // read.
             TextAsset asset = (TextAsset)Resources.Load(path + file);
-            target = JsonMapper.ToObject<T>(asset.text) as T;
+            target = JsonMapper.ToObject<T>(asset.text);
         }
 
 		/// <summary>
