@@ -38,8 +38,7 @@ namespace Garvedex
             // The scene is placed at the negated camera-group position, so a group at (1, 2, 3)
             // puts the scene at (-1, -2, -3).
             this.transform.position = m_cameraGroup.transform.position;
-            Vector3 tempv3 = m_cameraGroup.transform.position;
-            sceneGameobject.transform.position = new Vector3(-tempv3.x, -tempv3.y, -tempv3.z);  
+            sceneGameobject.transform.position = -m_cameraGroup.transform.position;
         }
 
         /// <summary>
@@ -150,11 +149,11 @@ namespace Garvedex
             //判断是否在360 和0 的位置
             if (x1 >=359 && x1 <=360 && x2 >= 0 && x2 <= 1)
             {
-                return (Mathf.Abs(x1-x2) >= 359.5f)?true:false;
+                return Mathf.Abs(x1-x2) >= 359.5f;
             }
             if (x2 >= 359 && x2 <= 360 && x1 >= 0 && x1 <= 1)
             {
-                return (Mathf.Abs(x1 - x2) >= 359.5f) ? true : false;
+                return Mathf.Abs(x1 - x2) >= 359.5f;
             }
 
             // 270 and 0 on x are a quarter turn apart, so that pair is never close.
@@ -174,11 +173,11 @@ namespace Garvedex
             //判断是否在360 和0 的位置
             if (y1 >= 359 && y1 <= 360 && y2 >= 0 && y2 <= 1)
             {
-                return (Mathf.Abs(y1 - y2) >= 359.5f) ? true : false;
+                return Mathf.Abs(y1 - y2) >= 359.5f;
             }
             if (y2 >= 359 && y2 <= 360 && y1 >= 0 && y1 <= 1)
             {
-                return (Mathf.Abs(y1 - y2) >= 359.5f) ? true : false;
+                return Mathf.Abs(y1 - y2) >= 359.5f;
             }
             return isDisance(y1, y2, 0.5f);
         }
@@ -188,11 +187,11 @@ namespace Garvedex
             //判断是否在360 和0 的位置
             if (z1 >= 359 && z1 <= 360 && z2 >= 0 && z2 <= 1)
             {
-                return (Mathf.Abs(z1 - z2) >= 359.5f) ? true : false;
+                return Mathf.Abs(z1 - z2) >= 359.5f;
             }
             if (z2 >= 359 && z2 <= 360 && z1 >= 0 && z1 <= 1)
             {
-                return (Mathf.Abs(z1 - z2) >= 359.5f) ? true : false;
+                return Mathf.Abs(z1 - z2) >= 359.5f;
             }
             return isDisance(z1, z2, 0.5f);
         }
