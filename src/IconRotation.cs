@@ -2,7 +2,7 @@ using UnityEngine;
 using U3DFrameWork;
 
 /// <summary>
-/// Spins the icon around z at speed degrees per second while isStopRender is true.
+/// Spins the icon around z at speed degrees per second while isRotating is true.
 /// </summary>
 public class IconRotation : MonoBehaviour {
     /// <summary>
@@ -16,31 +16,30 @@ public class IconRotation : MonoBehaviour {
 
     private RectTransform rt;
 
-    private bool isStopRender = true;
+    private bool isRotating = true;
 
 	// Use this for initialization
 	void Start () 
     {
         rt = this.GetComponent<RectTransform>();
         defaultEuler = rt.transform.eulerAngles;
-        FacadeManager.instance.subMessage("bool_isloadingtip_visable", hundercall);
+        FacadeManager.instance.subMessage("bool_isloadingtip_visable", loadingTipVisibleCall);
 	}
 
     /// <summary>
     /// 开关
     /// </summary>
     /// <param name="args"></param>
-    private void hundercall(System.Object args)
+    private void loadingTipVisibleCall(System.Object args)
     {
-        // args must be a boxed bool. True lets the spin run and false stops it, which is the
-        // reverse of what the field name suggests.
-        isStopRender = (bool)args;
+        // args must be a boxed bool. True lets the spin run and false stops it.
+        isRotating = (bool)args;
     }
 
 	// Update is called once per frame
     void Update()
     {
-        if (!isStopRender)
+        if (!isRotating)
         {
             return;
         }
