@@ -37,8 +37,8 @@ public class FileItemCell : MonoBehaviour {
     public float maxW = 256f;
     public float maxH = 256f;
 
-    private Rect rt = new Rect(0, 0, 0, 0);
-    private Vector2 v2 = new Vector2(0f, 0f);
+    private Rect spriteRect = new Rect(0, 0, 0, 0);
+    private Vector2 spritePivot = new Vector2(0f, 0f);
 
     public int maxTextlength = 12;
 
@@ -90,14 +90,14 @@ public class FileItemCell : MonoBehaviour {
             }
         }
         
-        m_text.text = IsStringOutofRange(m_fileItemVO.fileName);
+        m_text.text = CutOutofRangeString(m_fileItemVO.fileName);
     }
 
     /// <summary>
-    /// 字符串是否超长
+    /// 截断超长的字符串
     /// </summary>
     /// <param name="str"></param>
-    private string IsStringOutofRange(string str)
+    private string CutOutofRangeString(string str)
     {
         // Names longer than maxTextlength are cut to 10 characters and given an "...mp4" ending
         // whatever their real extension; Substring throws if maxTextlength is below 10 and the
@@ -117,9 +117,9 @@ public class FileItemCell : MonoBehaviour {
         Resources.UnloadUnusedAssets();
         if (m_img != null)
         {
-            rt.width = text2d.width;
-            rt.height = text2d.height;
-            Sprite tempsp = Sprite.Create(text2d, rt, v2);
+            spriteRect.width = text2d.width;
+            spriteRect.height = text2d.height;
+            Sprite tempsp = Sprite.Create(text2d, spriteRect, spritePivot);
             m_img.material = null;
             m_img.sprite = tempsp;
         }
