@@ -19,8 +19,8 @@ public class MainUI : MonoBehaviour {
 
     public Image cache;
 
-    int a = 0;
-    bool bo = true;
+    int modeOpened = 0;
+    bool showOnNextPress = true;
 
     // Use this for initialization
     void Start () {
@@ -36,28 +36,29 @@ public class MainUI : MonoBehaviour {
 	}
 
     /// <summary>
-    /// The mode panel toggles through a and bo: presses alternate between showing it and hiding
-    /// it. The look buttons below hide it and set bo back to true, so the next press shows it.
+    /// The mode panel toggles through modeOpened and showOnNextPress: presses alternate between
+    /// showing it and hiding it. The look buttons below hide it and set showOnNextPress back to
+    /// true, so the next press shows it.
     /// </summary>
     public void OnModeButton()
     {
-        if(a == 0)
+        if(modeOpened == 0)
         {
             Mode.SetActive(true);
-            a = 1;
-            bo = false;
+            modeOpened = 1;
+            showOnNextPress = false;
         }
         else
         {
-            if (bo)
+            if (showOnNextPress)
             {
                 Mode.SetActive(true);
-                bo = false;
+                showOnNextPress = false;
             }
             else
             {
                 Mode.SetActive(false);
-                a = 0;
+                modeOpened = 0;
             }
         }
     }
@@ -113,31 +114,31 @@ public class MainUI : MonoBehaviour {
     public void OnAll_lookButton()
     {
         Mode.SetActive(false);
-        bo = true;
+        showOnNextPress = true;
     }
 
     public void OnZero_lookButton()
     {
         Mode.SetActive(false);
-        bo = true;
+        showOnNextPress = true;
     }
 
     public void On3DlookButton()
     {
         Mode.SetActive(false);
-        bo = true;
+        showOnNextPress = true;
     }
 
     public void On2DlookButton()
     {
         Mode.SetActive(false);
-        bo = true;
+        showOnNextPress = true;
     }
 
     public void OnCommonlookButton()
     {
         Mode.SetActive(false);
-        bo = true;
+        showOnNextPress = true;
     }
 
     public void OnYesButton()
